@@ -1,0 +1,6 @@
+using System.ComponentModel;
+
+namespace BELVOLOR.Construction.Util
+{
+    public class BaseTypeConverter : BaseConverter<TypeConverter> { }
+}

@@ -1,0 +1,9 @@
+using System.ComponentModel;
+
+namespace BELVOLOR.Construction.Util
+{
+    public class Double1Converter : DoubleConverter
+    {
+        protected override string FmtString { get{ return "{0:F1}"; } }
+    }
+}
