@@ -781,21 +781,21 @@ namespace BELVOLOR.Construction.Util
         public List<String> Layers { get; set; } = new List<string>();
 
         /// <summary>
-        /// Hides the base property using 'new' semantics. Base-class code reading FaultageType sees
-        /// the base value, not this one.
+        /// Hides the base property only to name another editor; the value is the base property's,
+        /// so ReadData and WriteData see the same one.
         /// </summary>
         [Category("	文件"), DisplayName("	断层类型"), Editor("BELVOLOR.Construction.NewLook.Editor.EditorDropdownFaultType, KEIndividual", typeof(System.Drawing.Design.UITypeEditor)), TypeConverter(typeof(EnumTypeConverter))]
-        public EnumFaultType FaultageType
+        public new EnumFaultType FaultageType
         {
-            get;
-            set;
+            get => base.FaultageType;
+            set => base.FaultageType = value;
         }
 
         [Category("	文件"), DisplayName("			边界类型"), Editor("BELVOLOR.Construction.NewLook.Editor.EditorDropdownBorderType, KEIndividual", typeof(System.Drawing.Design.UITypeEditor)), TypeConverter(typeof(EnumTypeConverter))]
-        public EnumOutlineType OutlineType
+        public new EnumOutlineType OutlineType
         {
-            get;
-            set;
+            get => base.OutlineType;
+            set => base.OutlineType = value;
         }
 
 

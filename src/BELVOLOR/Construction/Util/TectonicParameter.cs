@@ -154,7 +154,7 @@ namespace BELVOLOR.Construction.Util
             //应力参数
             parameter.selectTo_length = false;
             parameter.to_length = 600;
-            parameter.faultWC = 5;
+            parameter.faultWC = FaultWC;
         }
     }
 }

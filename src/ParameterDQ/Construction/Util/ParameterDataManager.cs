@@ -31,6 +31,7 @@ namespace ParameterDQ.Construction.Util
             Parameter param = new Parameter
             {
                 FilePath = iniFile,
+                DataRootPath = WorkData.Config.ProjectPath,
                 Output = WorkData.Config.ProjectPath + "\\temp\\" + layerName + ".f(x,y)",
                 XMin = this.xMin,
                 XMax = this.xMax,
