@@ -61,5 +61,33 @@ namespace ParameterUtil.Tests
             Assert.Equal(ModelCreateType.NatureNeighbor, createType.ConvertFromString("自然临近"));
             Assert.Equal(ModelCreateType.QuikGrid, createType.ConvertFromString("QuikGrid"));
         }
+    
+        [Fact]
+        public void ChartNodeDataShowsEditsAndSavesTheFileAndItsTemplate()
+        {
+            using (var project = new TempProject())
+            {
+                project.File("middle/T1.ini", "[pages]\r\ninput=data/T1.xyz\r\nm=80\r\nxmin=0\r\nxmax=790\r\nymin=0\r\nymax=390\r\n[other]\r\nfaultageType=1\r\noutlineType=2");
+                project.File("middle/T1.merge", "<MergeTemplate><Title>T [name]</Title></MergeTemplate>");
+                var chart = new ChartNodeData(new Parameter("middle/T1.ini") { DataRootPath = project.Root });
+                var properties = TypeDescriptor.GetProperties(chart);
+
+                Assert.Equal("T1", chart.DataName);
+                Assert.Equal(10, chart.XStep);
+                Assert.Equal("层位断层", properties["FaultageType"].Converter.ConvertToString(properties["FaultageType"].GetValue(chart)));
+                Assert.Equal("工区边界", properties["OutlineType"].Converter.ConvertToString(properties["OutlineType"].GetValue(chart)));
+                Assert.Equal("T [name]", ((MergeTemplate)properties["OtherData"].GetValue(chart)).Title);
+
+                properties["FaultageType"].SetValue(chart, properties["FaultageType"].Converter.ConvertFromString("无"));
+                properties["OutlineType"].SetValue(chart, EnumOutlineType.层位边界);
+                chart.OtherData.Title = "U [name]";
+                Assert.True(chart.WriteData());
+
+                var again = new ChartNodeData(new Parameter("middle/T1.ini") { DataRootPath = project.Root });
+                Assert.Equal(EnumFaultType.无, again.FaultageType);
+                Assert.Equal(EnumOutlineType.层位边界, again.OutlineType);
+                Assert.Equal("U [name]", again.OtherData.Title);
+            }
+        }
     }
 }

@@ -754,8 +754,9 @@ namespace BELVOLOR.Construction.Util
                     serializer.Serialize(writer, OtherData, ns);
                 }
                 // The bytes are decoded with the same encoding the writer used, then saved as
-                // text, so the XML declaration and the file encoding match.
-                String xml = Encoding.Default.GetString(stream.ToArray());
+                // text, so the XML declaration and the file encoding match. The reader drops the
+                // writer's byte order mark, so a UTF-8 file gets one mark, not two.
+                String xml = new StreamReader(new MemoryStream(stream.ToArray()), Encoding.Default).ReadToEnd();
                 File.WriteAllText(templatePath, xml, Encoding.Default);
             }
             catch (Exception ex)
@@ -818,6 +819,9 @@ namespace BELVOLOR.Construction.Util
             }
 
             ReadData();
+            // ReadData puts the file's template in the base field, which this OtherData's getter
+            // would otherwise overwrite with its own.
+            otherData = base.OtherData ?? otherData;
 
             // Input must be set by the copy or by ReadData. Path.GetFileNameWithoutExtension
             // returns null for null input.
