@@ -1,6 +1,10 @@
 using BELVOLOR.Construction.Util;
 using ParameterDQ.Construction.Util;
+using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ParameterUtil.Tests
@@ -29,6 +33,49 @@ namespace ParameterUtil.Tests
                 new ParameterDataManager().CreateBaseData("T2");
                 var none = Read(project, "middle/T2.ini");
                 Assert.Equal(new double[] { 0, 0, 0, 0 }, new[] { none.XMin, none.XMax, none.YMin, none.YMax });
+            }
+        }
+    
+        [Fact]
+        public void MainWindowShowsTheProjectAndSavesTheSelectedLayer()
+        {
+            using (var project = new TempProject())
+            {
+                string sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "project");
+                foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories).Where(f => !f.Contains("T2.")))
+                {
+                    string copy = project.File(file.Substring(sample.Length + 1));
+                    Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                    File.Copy(file, copy);
+                }
+                using (var form = new MainForm())
+                {
+                    form.Show();
+                    TreeNode folder = form.Controls.OfType<TreeView>().Single().Nodes[0];
+                    TreeNode[] nodes = folder.Nodes.Cast<TreeNode>().ToArray();
+                    Assert.IsType<NodeFolderTag>(folder.Tag);
+                    Assert.Equal(new[] { typeof(ChartNodeTag), typeof(ChartNodeTag), typeof(AdjustNodeTag), typeof(AnylizeNodeTag), typeof(NodeFileTag) }, nodes.Select(n => n.Tag.GetType()));
+
+                    var t1 = (ChartNodeTag)nodes[0].Tag;
+                    var t2 = (ChartNodeTag)nodes[1].Tag;
+                    Assert.True(t1.IsLoaded);
+                    Assert.False(t2.IsLoaded);
+                    Assert.Equal(Color.Gray, nodes[1].ForeColor);
+                    Assert.Equal("T2", t2.LayerData.Name);
+                    Assert.Equal(20512000, Read(project, "middle/T2.ini").XMin);
+                    Assert.Equal(new[] { "T1", "T2" }, ((AdjustNodeTag)nodes[2].Tag).Data.FileLayers);
+                    Assert.Equal("T1", ((AnylizeNodeTag)nodes[3].Tag).Name);
+
+                    folder.TreeView.SelectedNode = nodes[0];
+                    Assert.Same(t1.Data, form.Controls.OfType<PropertyGrid>().Single().SelectedObject);
+                    t1.Data.Smooth = 5;
+                    form.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
+                }
+                using (var form = new MainForm())
+                {
+                    var t1 = (ChartNodeTag)form.Controls.OfType<TreeView>().Single().Nodes[0].Nodes[0].Tag;
+                    Assert.Equal(5, t1.Data.Smooth);
+                }
             }
         }
     }
