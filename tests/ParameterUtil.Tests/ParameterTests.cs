@@ -89,5 +89,76 @@ namespace ParameterUtil.Tests
                 Assert.Equal("U [name]", again.OtherData.Title);
             }
         }
+    
+        [Fact]
+        public void ReadDataFallsBackOnMissingAndMalformedValues()
+        {
+            using (var project = new TempProject())
+            {
+                var parameter = new Parameter("middle/T1.ini") { DataRootPath = project.Root, ConvergentRadius = 10 };
+                Assert.False(parameter.ReadData());
+
+                project.File("middle/T1.ini", "[pages]\r\nxmin=abc\r\nxmax=\r\n[curve]\r\noutType =是 \r\n[model]\r\noutType =抹平");
+                Assert.True(parameter.ReadData());
+                Assert.Equal(double.NaN, parameter.XMin);
+                Assert.Equal(-1, parameter.XMax);
+                Assert.Equal(ConverLableType.是, parameter.IsLableOutType);
+                Assert.Equal(ConverGridType.抹平, parameter.IsModelOutType);
+                Assert.Equal(0, parameter.ConvergentRadius);
+                Assert.Equal(5, parameter.CurveSpace);
+                Assert.Equal(ConverType.是, parameter.IsAddSlantWell);
+                Assert.Equal(ModelCreateType.XY, parameter.CreateType);
+            }
+        }
+
+        [Fact]
+        public void ReadDataKeepsTheTemplateWhenTheMergeFileIsCorrupt()
+        {
+            using (var project = new TempProject())
+            {
+                var parameter = new Parameter("middle/T1.ini") { DataRootPath = project.Root, OtherData = new MergeTemplate { Proportion = 2000 } };
+                Assert.True(parameter.WriteData());
+                parameter.OtherData = new MergeTemplate { Proportion = 7 };
+                Assert.True(parameter.ReadData());
+                Assert.Equal(2000, parameter.OtherData.Proportion);
+
+                project.File("middle/T1.merge", "<MergeTemplate><Proportion>x");
+                parameter.ReadData();
+                Assert.Equal(2000, parameter.OtherData.Proportion);
+            }
+        }
+
+        [Fact]
+        public void CloneHasATemplateOfItsOwn()
+        {
+            var original = new Parameter { FilePath = "middle/T1.ini", XMin = 5, CreateType = ModelCreateType.IDM, OtherData = new MergeTemplate { Wells = { "W1" } } };
+            original.AddOtherData = false;
+            Parameter clone = original.Clone();
+
+            Assert.Equal(("middle/T1.ini", 5d, ModelCreateType.IDM, false), (clone.FilePath, clone.XMin, clone.CreateType, clone.AddOtherData));
+            Assert.Same(clone, clone.OtherData.DrawParameter);
+            clone.OtherData.Wells.Add("W2");
+            clone.OtherData.Title = "T1构造图";
+            Assert.Equal(new[] { "W1" }, original.OtherData.Wells);
+            Assert.Equal("T2构造图", original.OtherData.ConvertPara2Name("T2"));
+            Assert.Equal("[name]构造图", clone.OtherData.ConvertName2Para("T1"));
+        }
+
+        [Fact]
+        public void GridStepsFollowTheRangeAndTimes()
+        {
+            var data = new ParameterData { XMin = 0, XMax = 790, YMin = 0, YMax = 390, Times = 3 };
+            data.ComputeStep();
+            Assert.Equal((10d, 10d, 40), (data.XStep, data.YStep, data.N));
+            Assert.Equal((633, 313, 1.25, 1.25), (data.RefinedM, data.RefinedN, data.RefinedXStep, data.RefinedYStep));
+
+            data.XStep = 100;
+            data.YStep = 50;
+            Assert.Equal((9, 9), (data.M, data.N));
+
+            data.M = 79;
+            data.N = 39;
+            Assert.Equal((10d, 10d), (data.XStep, data.YStep));
+        }
     }
 }

@@ -1,10 +1,12 @@
 using BELVOLOR.Construction.Util;
 using ParameterDQ.Construction.Util;
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Xunit;
 
 namespace ParameterUtil.Tests
@@ -76,6 +78,63 @@ namespace ParameterUtil.Tests
                     var t1 = (ChartNodeTag)form.Controls.OfType<TreeView>().Single().Nodes[0].Nodes[0].Tag;
                     Assert.Equal(5, t1.Data.Smooth);
                 }
+            }
+        }
+    
+        [Fact]
+        public void NodeTagsReadTheirElementAndInput()
+        {
+            using (var project = new TempProject())
+            {
+                var element = XElement.Parse("<file name=\"data/T1.xyz\" category=\"chart\" />");
+                var file = new NodeFileTag(element);
+                Assert.Equal(("data/T1.xyz", ".xyz", "chart"), (file.FileName, file.Extension, file.Category));
+                var empty = new NodeFileTag();
+                Assert.Equal((null, null, null), (empty.FileName, empty.Extension, empty.Category));
+
+                var chart = new ChartNodeTag(element, new LayerData());
+                Assert.False(chart.IsLoaded);
+                chart.Data = new ChartNodeData { Input = "data/T1.xyz" };
+                Directory.CreateDirectory(project.File("data"));
+                project.File("data/T1.xyz", "1 2 3");
+                Assert.True(chart.IsLoaded);
+                File.Delete(project.File("data/T1.xyz"));
+                Assert.True(chart.IsLoaded);
+
+                project.File("middle/A.ini", "[pages]\r\ninput=data/T1.xyz\r\nm=80");
+                var adjust = new AdjustNodeTag(element, new AdjustNodeData(new Parameter("middle/A.ini") { DataRootPath = project.Root }));
+                Assert.False(adjust.IsLoaded);
+            }
+        }
+
+        class Context : ITypeDescriptorContext
+        {
+            public object Instance { get; set; }
+            public IContainer Container => null;
+            public PropertyDescriptor PropertyDescriptor => null;
+            public object GetService(Type serviceType) => null;
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() => true;
+        }
+
+        [Fact]
+        public void AdjustNodeDataMovesTheWellFileAndOffersTheLayers()
+        {
+            using (var project = new TempProject())
+            {
+                Directory.CreateDirectory(project.File("data"));
+                project.File("middle/A.ini", "[pages]\r\ninput=data/T1.xyz\r\nm=80");
+                string wells = project.File("wells.txt", "W1 1 2");
+                var adjust = new AdjustNodeData(new Parameter("middle/A.ini") { DataRootPath = project.Root }) { WellFile = wells, FileLayers = { "T1", "T2" } };
+
+                Assert.Equal("data/T1_well_input.txt", adjust.WellFile);
+                Assert.False(File.Exists(wells));
+                Assert.Equal("W1 1 2", File.ReadAllText(project.File("data/T1_well_input.txt")));
+                adjust.WellFile = "data/T1_well_input.txt";
+                Assert.Equal("data/T1_well_input.txt", adjust.WellFile);
+
+                TypeConverter layers = TypeDescriptor.GetProperties(adjust)["FaultLayer"].Converter;
+                Assert.Equal(new[] { "T1", "T2" }, layers.GetStandardValues(new Context { Instance = adjust }).Cast<string>());
             }
         }
     }
