@@ -124,9 +124,11 @@ namespace ParameterUtil.Tests
             {
                 Directory.CreateDirectory(project.File("data"));
                 project.File("middle/A.ini", "[pages]\r\ninput=data/T1.xyz\r\nm=80");
+                project.File("middle/A.merge", "<MergeTemplate><Title>T [name]</Title></MergeTemplate>");
                 string wells = project.File("wells.txt", "W1 1 2");
                 var adjust = new AdjustNodeData(new Parameter("middle/A.ini") { DataRootPath = project.Root }) { WellFile = wells, FileLayers = { "T1", "T2" } };
 
+                Assert.Equal("T [name]", adjust.OtherData.Title);
                 Assert.Equal("data/T1_well_input.txt", adjust.WellFile);
                 Assert.False(File.Exists(wells));
                 Assert.Equal("W1 1 2", File.ReadAllText(project.File("data/T1_well_input.txt")));

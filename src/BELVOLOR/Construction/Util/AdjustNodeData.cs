@@ -65,6 +65,8 @@ namespace BELVOLOR.Construction.Util
                 }
             }
             ReadData();
+            // ReadData puts the file's template in the base field, which this OtherData hides.
+            otherData = base.OtherData ?? otherData;
             this.DataName = Path.GetFileNameWithoutExtension(Input);
             ComputeStep();
         }
