@@ -156,8 +156,8 @@ namespace ParameterUtil.Tests
             data.YStep = 50;
             Assert.Equal((9, 9), (data.M, data.N));
 
-            data.M = 79;
-            data.N = 39;
+            data.M = 80;
+            data.N = 40;
             Assert.Equal((10d, 10d), (data.XStep, data.YStep));
         }
     }

@@ -77,12 +77,11 @@ namespace BELVOLOR.Construction.Util
         public int M
         {
             get { return m; }
-            // Setting M recomputes xStep as range / M, whereas XStep and ComputeStep use M - 1
-            // intervals, so the two paths disagree by one interval.
+            // Setting M recomputes xStep over M - 1 intervals, as XStep and ComputeStep count them.
             set
             {
                 m = value;
-                xStep = (XMax - XMin) / value;
+                xStep = (XMax - XMin) / (value - 1);
             }
         }
 
@@ -95,7 +94,7 @@ namespace BELVOLOR.Construction.Util
             set
             {
                 n = value;
-                yStep = (YMax - YMin) / value;
+                yStep = (YMax - YMin) / (value - 1);
             }
         }
 
