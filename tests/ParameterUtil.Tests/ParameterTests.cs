@@ -131,11 +131,13 @@ namespace ParameterUtil.Tests
         [Fact]
         public void CloneHasATemplateOfItsOwn()
         {
-            var original = new Parameter { FilePath = "middle/T1.ini", XMin = 5, CreateType = ModelCreateType.IDM, OtherData = new MergeTemplate { Wells = { "W1" } } };
+            // M and N before the range, as ReadData reads them.
+            var original = new Parameter { FilePath = "middle/T1.ini", M = 50, N = 30, XMin = 5, DepthType = 2, CreateType = ModelCreateType.IDM, OtherData = new MergeTemplate { Wells = { "W1" } } };
             original.AddOtherData = false;
             Parameter clone = original.Clone();
 
             Assert.Equal(("middle/T1.ini", 5d, ModelCreateType.IDM, false), (clone.FilePath, clone.XMin, clone.CreateType, clone.AddOtherData));
+            Assert.Equal((50, 30, 2), (clone.M, clone.N, clone.DepthType));
             Assert.Same(clone, clone.OtherData.DrawParameter);
             clone.OtherData.Wells.Add("W2");
             clone.OtherData.Title = "T1构造图";

@@ -299,8 +299,9 @@ namespace BELVOLOR.Construction.Util
         #region 方法
 
         /// <summary>
-        /// Builds a new Parameter field by field. M, N and DepthType are not copied, so adding a
-        /// property means adding a line here too.
+        /// Builds a new Parameter field by field, so adding a property means adding a line here
+        /// too. M and N come after XStep and YStep, whose setters would derive them from the
+        /// steps.
         /// </summary>
         public Parameter Clone()
         {
@@ -323,6 +324,8 @@ namespace BELVOLOR.Construction.Util
             parameter.LableSpace = LableSpace;
             parameter.XStep = XStep;
             parameter.YStep = YStep;
+            parameter.M = M;
+            parameter.N = N;
             parameter.FilePath = FilePath;
             parameter.CreateType = CreateType;
             parameter.OutlineType = OutlineType;
@@ -354,6 +357,8 @@ namespace BELVOLOR.Construction.Util
 
             parameter.IsOutLineZ = IsOutLineZ;
             parameter.OutLineZ = OutLineZ;
+
+            parameter.DepthType = DepthType;
 
             return parameter;
         }
