@@ -71,6 +71,7 @@ namespace ParameterUtil.Tests
         [InlineData(WellDeployDirection.中心, -1, -1, 1000, 2000)]
         [InlineData(WellDeployDirection.右下, 1, 2, 1240, 1950)]
         [InlineData(WellDeployDirection.左上, 0, -1, 1000, 2050)]
+        [InlineData(WellDeployDirection.左上, 2, -1, 1000, 2100)]
         public void CalculateStartDfPointStepsByDirection(WellDeployDirection direction, int row, int column, double x, double y)
         {
             var deploy = new WellDeployParameter { X = 1000, Y = 2000, OffsetX = 100, OffsetY = 50, RowSpan = 50, ColumnSpan = 120 };

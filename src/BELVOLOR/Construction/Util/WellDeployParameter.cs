@@ -305,10 +305,10 @@ namespace BELVOLOR.Construction.Util
         /// </summary>
         public DfPoint CalculateStartDfPoint(WellDeployDirection direction, DfPoint startPoint, int rowIndex = -1, int columnIndex = -1)
         {
-            // With the default index of -1 these spans are negative, so isInside is false and the
-            // plain offsets are used instead.
-            int colSpan = columnIndex * ColumnSpan;
-            int rowSpan = rowIndex * RowSpan;
+            // The default index of -1 gives no span on its axis; with -1 on both, isInside is false
+            // and the plain offsets are used instead.
+            int colSpan = Math.Max(columnIndex, 0) * ColumnSpan;
+            int rowSpan = Math.Max(rowIndex, 0) * RowSpan;
             if (startPoint == null)
             {
                 startPoint = new DfPoint(X, Y);
