@@ -719,14 +719,13 @@ namespace BELVOLOR.Construction.Util
                     ConvergentRadius);
                 sw.Write(data);
             }
-            // Its result is ignored. WriteTemplate reports true even when serialization fails.
-            WriteTemplate();
-            return true;
+            // A template that could not be saved fails the whole write.
+            return WriteTemplate();
         }
 
         /// <summary>
         /// Serializes OtherData into "&lt;name&gt;.merge" next to FilePath. Any exception is traced
-        /// and swallowed, so the method always returns true.
+        /// and swallowed, and the method returns false.
         /// </summary>
         public bool WriteTemplate()
         {
@@ -767,6 +766,7 @@ namespace BELVOLOR.Construction.Util
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
+                return false;
             }
             return true;
         }
