@@ -32,9 +32,8 @@ namespace ParameterUtil.Tests
                 Assert.Equal(640, wells.M);
 
                 File.Delete(project.File("WellBase.xml"));
-                new ParameterDataManager().CreateBaseData("T2");
-                var none = Read(project, "middle/T2.ini");
-                Assert.Equal(new double[] { 0, 0, 0, 0 }, new[] { none.XMin, none.XMax, none.YMin, none.YMax });
+                Assert.Null(new ParameterDataManager().CreateBaseData("T2"));
+                Assert.False(File.Exists(project.File("middle/T2.ini")));
             }
         }
     

@@ -24,9 +24,12 @@ namespace ParameterDQ.Construction.Util
 
         public Parameter CreateBaseData(string layerName)
         {
-            // When no well has an X or none has a Y, the range keeps its earlier values, which are
-            // 0 on a new instance.
-            GetMapRange();
+            // When no well has an X or none has a Y, there is no range: nothing is written, and
+            // null is returned.
+            if (!GetMapRange())
+            {
+                return null;
+            }
             string iniFile = WorkData.Config.ProjectPath + "\\middle\\" + layerName + ".ini";
             Parameter param = new Parameter
             {
