@@ -431,8 +431,9 @@ namespace ParameterDQ.Construction.Util
             string[] array = null;
             long num = new FileInfo(oldFile).Length;
             StreamWriter streamWriter = new StreamWriter(path);
-            // Mapping an empty file throws. The random map name keeps it from clashing with
-            // another named map.
+            // Mapping an empty file throws; the using closes the writer then too. The random map
+            // name keeps it from clashing with another named map.
+            using (streamWriter)
             using (MemoryMappedFile memoryMappedFile = MemoryMappedFile.CreateFromFile(oldFile, FileMode.Open, Guid.NewGuid().ToString()))
             {
                 using (MemoryMappedViewStream stream = memoryMappedFile.CreateViewStream(0L, num))
