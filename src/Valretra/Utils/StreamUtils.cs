@@ -53,11 +53,13 @@ namespace Valretra.Utils
             else
             {
                 int bytesRead;
-                char[] charBuffer = new char[byteBuffer.Length];
+                char[] charBuffer = new char[encoding.GetMaxCharCount(byteBuffer.Length)];
+                // One decoder for the whole stream carries a character split between two reads.
+                Decoder decoder = encoding.GetDecoder();
 
                 while ((bytesRead = stream.Read(byteBuffer, 0, byteBuffer.Length)) > 0)
                 {
-                    int charsRead = encoding.GetChars(byteBuffer, 0, bytesRead, charBuffer, 0);
+                    int charsRead = decoder.GetChars(byteBuffer, 0, bytesRead, charBuffer, 0);
                     for (int i = 0; i < charsRead; i++)
                     {
                         currentChar = charBuffer[i];
