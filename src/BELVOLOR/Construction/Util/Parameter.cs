@@ -719,7 +719,7 @@ namespace BELVOLOR.Construction.Util
                     ConvergentRadius);
                 sw.Write(data);
             }
-            // A template that could not be saved fails the whole write.
+            // The INI file stands either way; a template that could not be saved gives false.
             return WriteTemplate();
         }
 
