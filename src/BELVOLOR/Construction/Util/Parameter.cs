@@ -394,16 +394,16 @@ namespace BELVOLOR.Construction.Util
                 Smooth = Convert.ToInt32(smoothString);
             }
 
-            String m_snString = INIHelper.Read("pages", "m", String.Empty, paramPath);
-            if (m_snString.Length > 0)
+            String mString = INIHelper.Read("pages", "m", String.Empty, paramPath);
+            if (mString.Length > 0)
             {
-                M = Convert.ToInt32(m_snString);
+                M = Convert.ToInt32(mString);
             }
 
-            String n_snString = INIHelper.Read("pages", "n", String.Empty, paramPath);
-            if (n_snString.Length > 0)
+            String nString = INIHelper.Read("pages", "n", String.Empty, paramPath);
+            if (nString.Length > 0)
             {
-                N = Convert.ToInt32(n_snString);
+                N = Convert.ToInt32(nString);
             }
 
             String timesString = INIHelper.Read("pages", "times", String.Empty, paramPath);
@@ -412,14 +412,14 @@ namespace BELVOLOR.Construction.Util
                 Times = Convert.ToInt32(timesString);
             }
 
-            String x_inString = INIHelper.Read("pages", "xmin", String.Empty, paramPath);
-            if (x_inString.Length > 0)
+            String xMinString = INIHelper.Read("pages", "xmin", String.Empty, paramPath);
+            if (xMinString.Length > 0)
             {
                 // A malformed number becomes NaN rather than failing the whole load. An empty
                 // value keeps the previous XMin.
                 try
                 {
-                    XMin = Convert.ToDouble(x_inString);
+                    XMin = Convert.ToDouble(xMinString);
                 }
                 catch
                 {
@@ -427,12 +427,12 @@ namespace BELVOLOR.Construction.Util
                 }
             }
 
-            String y_inString = INIHelper.Read("pages", "ymin", String.Empty, paramPath);
-            if (y_inString.Length > 0)
+            String yMinString = INIHelper.Read("pages", "ymin", String.Empty, paramPath);
+            if (yMinString.Length > 0)
             {
                 try
                 {
-                    YMin = Convert.ToDouble(y_inString);
+                    YMin = Convert.ToDouble(yMinString);
                 }
                 catch
                 {
@@ -440,12 +440,12 @@ namespace BELVOLOR.Construction.Util
                 }
             }
 
-            String x_axString = INIHelper.Read("pages", "xmax", String.Empty, paramPath);
-            if (x_axString.Length > 0)
+            String xMaxString = INIHelper.Read("pages", "xmax", String.Empty, paramPath);
+            if (xMaxString.Length > 0)
             {
                 try
                 {
-                    XMax = Convert.ToDouble(x_axString);
+                    XMax = Convert.ToDouble(xMaxString);
                 }
                 catch
                 {
@@ -453,12 +453,12 @@ namespace BELVOLOR.Construction.Util
                 }
             }
 
-            String y_axString = INIHelper.Read("pages", "ymax", String.Empty, paramPath);
-            if (y_axString.Length > 0)
+            String yMaxString = INIHelper.Read("pages", "ymax", String.Empty, paramPath);
+            if (yMaxString.Length > 0)
             {
                 try
                 {
-                    YMax = Convert.ToDouble(y_axString);
+                    YMax = Convert.ToDouble(yMaxString);
                 }
                 catch
                 {
@@ -466,12 +466,12 @@ namespace BELVOLOR.Construction.Util
                 }
             }
 
-            String z_inString = INIHelper.Read("pages", "zmin", String.Empty, paramPath);
-            if (!String.IsNullOrEmpty(z_inString))
+            String zMinString = INIHelper.Read("pages", "zmin", String.Empty, paramPath);
+            if (!String.IsNullOrEmpty(zMinString))
             {
                 try
                 {
-                    ZMin = Convert.ToDouble(z_inString);
+                    ZMin = Convert.ToDouble(zMinString);
                 }
                 catch
                 {
@@ -479,12 +479,12 @@ namespace BELVOLOR.Construction.Util
                 }
             }
 
-            String z_axString = INIHelper.Read("pages", "zmax", String.Empty, paramPath);
-            if (!String.IsNullOrEmpty(z_axString))
+            String zMaxString = INIHelper.Read("pages", "zmax", String.Empty, paramPath);
+            if (!String.IsNullOrEmpty(zMaxString))
             {
                 try
                 {
-                    ZMax = Convert.ToDouble(z_axString);
+                    ZMax = Convert.ToDouble(zMaxString);
                 }
                 catch
                 {
