@@ -187,7 +187,7 @@ namespace ParameterDQ.Construction.Util
                      while (!ct.IsCancellationRequested)
                      {
                          eventReset.WaitOne(200);
-                         while (queue.TryDequeue(out string current1))
+                         while (queue.TryDequeue(out string line))
                          {
                              current++;
                              if (progress != null && current % reportCount == 0)
@@ -197,11 +197,11 @@ namespace ParameterDQ.Construction.Util
 
                              // Lines starting with '#' are comments. They still advance the
                              // progress count.
-                             if (current1.StartsWith("#"))
+                             if (line.StartsWith("#"))
                              {
                                  continue;
                              }
-                             var lineData = formateLine(current1);
+                             var lineData = formateLine(line);
                              if (lineData == null)
                              {
                                  continue;
@@ -388,18 +388,18 @@ namespace ParameterDQ.Construction.Util
             return data;
         }
 
-        public static CoordinateRange ReadXYZDataTableRange(DataTable djccdt, bool writeDatatable = false)
+        public static CoordinateRange ReadXYZDataTableRange(DataTable table, bool writeDatatable = false)
         {
             CoordinateRange coordinateRange = new CoordinateRange() { Path = string.Empty };
             if (writeDatatable)
             {
                 coordinateRange.InitDataTable();
             }
-            for (int i = 0; i < djccdt.Rows.Count; i++)
+            for (int i = 0; i < table.Rows.Count; i++)
             {
-                double x = Convert.ToDouble(djccdt.Rows[i][0]);
-                double y = Convert.ToDouble(djccdt.Rows[i][1]);
-                double z = Convert.ToDouble(djccdt.Rows[i][2]);
+                double x = Convert.ToDouble(table.Rows[i][0]);
+                double y = Convert.ToDouble(table.Rows[i][1]);
+                double z = Convert.ToDouble(table.Rows[i][2]);
                 // A null bound is compared against the int limits, so the first value within int
                 // range becomes the bound.
                 coordinateRange.XMin = Math.Min(coordinateRange.XMin ?? int.MaxValue, x);
