@@ -428,55 +428,36 @@ namespace ParameterDQ.Construction.Util
             // becomes "a.xyz_Grid.xyz". The input is read as GB2312 with comma-only fields.
             FileInfo info = new FileInfo(oldFile);
             string path = Path.Combine(info.Directory.FullName, info.Name + "_Grid.xyz");
-            string[] array = null;
-            long num = new FileInfo(oldFile).Length;
-            StreamWriter streamWriter = new StreamWriter(path);
+            long length = info.Length;
             // Mapping an empty file throws; the using closes the writer then too. The random map
             // name keeps it from clashing with another named map.
-            using (streamWriter)
+            using (StreamWriter streamWriter = new StreamWriter(path))
             using (MemoryMappedFile memoryMappedFile = MemoryMappedFile.CreateFromFile(oldFile, FileMode.Open, Guid.NewGuid().ToString()))
             {
-                using (MemoryMappedViewStream stream = memoryMappedFile.CreateViewStream(0L, num))
+                using (MemoryMappedViewStream stream = memoryMappedFile.CreateViewStream(0L, length))
                 {
                     using (StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
-                        string text;
-                        while ((text = streamReader.ReadLine()) != null)
+                        string line;
+                        while ((line = streamReader.ReadLine()) != null)
                         {
-                            array = text.Split(new char[]
-                            {
-                                ','
-                            });
-                            if (array.Length >= 3)
+                            string[] fields = line.Split(',');
+                            if (fields.Length >= 3)
                             {
                                 // A row with a fourth field is dropped when that well name is in
                                 // the list, matched exactly and case-sensitively. Without a list,
                                 // every row of three or more fields is kept, reduced to its first
                                 // three fields.
-                                if (array.Length >= 4 && excludeWells != null)
+                                if (fields.Length >= 4 && excludeWells != null)
                                 {
-                                    if (!excludeWells.Contains(array[3]))
+                                    if (!excludeWells.Contains(fields[3]))
                                     {
-                                        streamWriter.WriteLine(string.Concat(new string[]
-                                        {
-                                            array[0],
-                                            ",",
-                                            array[1],
-                                            ",",
-                                            array[2]
-                                        }));
+                                        streamWriter.WriteLine(fields[0] + "," + fields[1] + "," + fields[2]);
                                     }
                                 }
                                 else
                                 {
-                                    streamWriter.WriteLine(string.Concat(new string[]
-                                    {
-                                        array[0],
-                                        ",",
-                                        array[1],
-                                        ",",
-                                        array[2]
-                                    }));
+                                    streamWriter.WriteLine(fields[0] + "," + fields[1] + "," + fields[2]);
                                 }
                             }
                             else
@@ -489,8 +470,6 @@ namespace ParameterDQ.Construction.Util
                     }
                 }
             }
-            streamWriter.Close();
-            streamWriter.Dispose();
             GC.Collect();
             return path;
         }
