@@ -19,16 +19,16 @@ namespace ParameterUtil.Converter
 
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            Type type0 = context.Instance.GetType();
+            Type type = context.Instance.GetType();
             dynamic obj = typeof(ExpandablelayerConvert).GetMethod("UpdateType",
                 System.Reflection.BindingFlags.Instance |
-                System.Reflection.BindingFlags.NonPublic).MakeGenericMethod(type0).Invoke(this, new object[] { context.Instance, type0 });
+                System.Reflection.BindingFlags.NonPublic).MakeGenericMethod(type).Invoke(this, new object[] { context.Instance, type });
             return new StandardValuesCollection(obj == null ? null : obj.FileLayers);
         }
 
-        private T UpdateType<T>(object context, Type t)
+        private T UpdateType<T>(object instance, Type t)
         {
-            return (T)System.Convert.ChangeType(context, typeof(T));
+            return (T)System.Convert.ChangeType(instance, typeof(T));
         }
 
         public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
