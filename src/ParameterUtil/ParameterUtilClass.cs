@@ -53,10 +53,10 @@ namespace ParameterUtil
 
     public class ChartNodeTag : NodeFileTag
     {
-        public ChartNodeTag(XElement element, LayerData _data, BELVOLOR.Construction.Util.ChartNodeData data = null) : base(element)
+        public ChartNodeTag(XElement element, LayerData layerData, BELVOLOR.Construction.Util.ChartNodeData data = null) : base(element)
         {
             Data = data;
-            LayerData = _data;
+            LayerData = layerData;
         }
 
         public LayerData LayerData { get; private set; }
