@@ -26,7 +26,7 @@ namespace ParameterUtil
             Text = "ParameterUtil - " + Config.ProjectPath;
             Size = new Size(900, 640);
             toolStrip.Items.Add("保存", null, (sender, e) => (propertyGrid.SelectedObject as Parameter)?.WriteData());
-            treeView.AfterSelect += (sender, e) => propertyGrid.SelectedObject = (object)(e.Node.Tag as ChartNodeTag)?.Data ?? (object)(e.Node.Tag as AdjustNodeTag)?.Data ?? e.Node.Tag;
+            treeView.AfterSelect += (sender, e) => propertyGrid.SelectedObject = (object)(e.Node.Tag as ChartNodeTag)?.Data ?? (e.Node.Tag as AdjustNodeTag)?.Data ?? e.Node.Tag;
             Controls.Add(propertyGrid);
             Controls.Add(treeView);
             Controls.Add(toolStrip);

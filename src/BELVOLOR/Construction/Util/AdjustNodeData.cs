@@ -24,7 +24,7 @@ namespace BELVOLOR.Construction.Util
         {
             get
             {
-                string file = wellFile?.ToString();
+                string file = wellFile;
                 string dir = Path.GetDirectoryName(FileHelp.Convert2AbsolutePath(Input));
                 if (string.IsNullOrEmpty(dir) || string.IsNullOrEmpty(file))
                     return string.Empty;

@@ -145,8 +145,7 @@ namespace BELVOLOR.Construction.Util
         public static StructureCalculateParameter CreateDefaultParameter()
         {
             // 默认参数绘图
-            StructureCalculateParameter parameter = new StructureCalculateParameter(800, 4, true, 30, 30, 100, 30, 80, 0.6, 40, false, 10, 0.5, 0.0, 100, StructureType.StructrueAll, "等值线", "断层");
-            return parameter;
+            return new StructureCalculateParameter(800, 4, true, 30, 30, 100, 30, 80, 0.6, 40, false, 10, 0.5, 0.0, 100, StructureType.StructrueAll, "等值线", "断层");
         }
 
         /// <summary>
